@@ -1827,7 +1827,7 @@ public class Master : MonoBehaviour
             }
             else if (!doctorate)
             {
-                if (majorLevel.Contains("octorat"))
+                if (majorLevel.Contains("octor"))
                 {
                     doctorate = true;
                     playGames.UnlockAchievement("ACHIEVEMENT_ID_DOCTORATE");

@@ -438,7 +438,7 @@ public class UIHandler : MonoBehaviour {
     /// Displays a message in the top left of the screen and makes it fade slowly
     /// </summary>
     /// <param name="msg"></param>
-    public void Message(string msg, int lines) {
+    public void Message(string msg, int lines = 1) {
         // The box grows 100 units per line on a 25 unit base and moves down 50 units per line. For
         // lines = 2 that is height 225 at y = -405.
         messageBox.sizeDelta = new Vector2(messageBox.sizeDelta.x, 25f + 100f * lines);

@@ -41,7 +41,7 @@ namespace LifeSim
 			}
 			for (int x = 0; x < items.Count; x ++)
 			{
-				if (items [x].data.type == ItemData.Type.Miscellaneous)
+				if (items [x].data.type == ItemData.Type.Food)
 				{
 					final [0].Add (items [x]);
 				}

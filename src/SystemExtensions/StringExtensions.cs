@@ -2,14 +2,14 @@ using UnityEngine;
 
 namespace SystemExtensions
 {
-    public class StringExtensions
+    public static class StringExtensions
     {
         /// <summary>
         /// Returns a count of lines using newline
         /// </summary>
         /// <param name="s">The string to count lines for</param>
         /// <returns>The number of lines</returns>
-        public static int CountLines(string s)
+        public static int CountLines(this string s)
         {
             // Counts newline characters and adds one; "a\nb" gives 2, and an empty string gives 1.
             int index = 0, lines = 0;

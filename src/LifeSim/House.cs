@@ -1,0 +1,10 @@
+namespace LifeSim
+{
+	[System.Serializable]
+	public struct House
+	{
+		public int level;
+		public double baseCost;
+		public double multiplier;
+	}
+}

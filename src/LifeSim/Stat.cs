@@ -1,0 +1,9 @@
+namespace LifeSim
+{
+	[System.Serializable]
+	public struct Stat
+	{
+		public double currentValue;
+		public double maxValue;
+	}
+}
