@@ -1,0 +1,155 @@
+// A player's commands, one a line, and after each the visible texts that changed, as path: text.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Session
+{
+    Dictionary<Text, string> shown = new Dictionary<Text, string>();
+
+    public bool Ended => Application.quitRequested;
+
+    /// <summary>
+    /// Runs one command and returns what it prints: the texts that changed or came into view.
+    /// </summary>
+    public string Run(string line)
+    {
+        string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        string command = words.Length > 0 ? words[0] : string.Empty;
+        string name = words.Length > 1 ? words[1] : null;
+        string rest = words.Length > 2 ? words[2] : null;
+        string problem = null;
+        switch (command)
+        {
+            case "click":
+                Button button = Find<Button>(name).Where(b => b.interactable && !Covered(b.gameObject) && (rest == null || RowShows(b.gameObject, rest))).FirstOrDefault();
+                if (button == null)
+                    problem = "no button " + name + (rest == null ? string.Empty : " showing " + rest) + " to click";
+                else
+                    Engine.Guard(button.onClick.Invoke);
+                break;
+            case "type":
+                InputField field = Find<InputField>(name).FirstOrDefault();
+                if (field == null)
+                    problem = "no field " + name;
+                else
+                    field.text = rest ?? string.Empty;
+                break;
+            case "pick":
+                Dropdown dropdown = Find<Dropdown>(name).FirstOrDefault();
+                if (dropdown == null || !int.TryParse(rest, out int index) || index < 0 || index >= dropdown.options.Count)
+                    problem = "no dropdown " + name + " with option " + rest;
+                else
+                    Engine.Guard(() => dropdown.value = index);
+                break;
+            case "wait":
+                if (!double.TryParse(name, NumberStyles.Float, CultureInfo.InvariantCulture, out double seconds))
+                    problem = "wait takes seconds";
+                else
+                    Engine.Advance(seconds);
+                break;
+            case "show":
+                return Changes(name, true);
+            case "quit":
+                Application.Quit();
+                break;
+            default:
+                problem = "commands: click NAME [TEXT], type NAME TEXT, pick NAME INDEX, wait SECONDS, show [NAME], quit";
+                break;
+        }
+        return (problem == null ? string.Empty : "(" + problem + ")\n") + Changes(null, false);
+    }
+
+    static IEnumerable<GameObject> All(string under = null)
+    {
+        IEnumerable<GameObject> all = Engine.Tree(Scenes.canvas.gameObject);
+        if (under != null)
+            all = all.Where(g => g.name == under && g.activeInHierarchy).Take(1).SelectMany(Engine.Tree);
+        return all.Where(g => g.activeInHierarchy);
+    }
+
+    /// <summary>
+    /// Components named NAME, or whose label reads NAME, that are in view, in drawing order.
+    /// </summary>
+    static IEnumerable<T> Find<T>(string name) where T : Component
+    {
+        return All().Select(g => g.GetComponent<T>()).Where(c => c != null && (c.name == name || Shown(c.GetComponentInChildren<Text>()) == name));
+    }
+
+    /// <summary>
+    /// An active full-screen panel drawn after an object takes its clicks.
+    /// </summary>
+    static bool Covered(GameObject go)
+    {
+        List<GameObject> order = Engine.Tree(Scenes.canvas.gameObject).ToList();
+        return Scenes.covers.Any(c => c.activeInHierarchy && order.IndexOf(c) > order.IndexOf(go) && !Engine.Tree(c).Contains(go));
+    }
+
+    /// <summary>
+    /// Whether the button's row (the list entry that holds it, else the button itself) shows a
+    /// text, or a picture named, starting with text.
+    /// </summary>
+    static bool RowShows(GameObject button, string text)
+    {
+        Transform row = button.transform;
+        while (row.parent != null && !(row.GetComponent<MonoBehaviour>()?.GetType().Name.EndsWith("Entry") ?? false))
+            row = row.parent;
+        if (row.parent == null)
+            row = button.transform;
+        return Engine.Tree(row.gameObject).Any(g => g.activeInHierarchy && ((Shown(g.GetComponent<Text>()) ?? string.Empty).StartsWith(text) || (g.GetComponent<Image>()?.sprite?.name ?? string.Empty).StartsWith(text)));
+    }
+
+    static string Shown(Text text)
+    {
+        return text == null ? null : Regex.Replace(text.text, "<[^>]*>", string.Empty).Replace("\n", "\\n");
+    }
+
+    static string Path(GameObject go)
+    {
+        List<string> names = new List<string>();
+        for (Transform t = go.transform; t != Scenes.canvas; t = t.parent)
+            names.Insert(0, t.name);
+        return string.Join("/", names);
+    }
+
+    /// <summary>
+    /// A card's face is hidden while its back is up.
+    /// </summary>
+    static bool Hidden(GameObject go)
+    {
+        for (Transform t = go.transform; t != null; t = t.parent)
+        {
+            PlayingCard card = t.GetComponent<PlayingCard>();
+            if (card != null)
+                return card.cardBack.activeSelf;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// The visible texts under an object (all when null) that changed since the last command, or
+    /// every one of them.
+    /// </summary>
+    string Changes(string under, bool every)
+    {
+        StringBuilder output = new StringBuilder();
+        Dictionary<Text, string> now = new Dictionary<Text, string>();
+        foreach (GameObject go in All(under))
+        {
+            Text text = go.GetComponent<Text>();
+            if (text == null || text.text.Length == 0 || Hidden(go))
+                continue;
+            now[text] = Shown(text);
+            if (every || !shown.TryGetValue(text, out string before) || before != now[text])
+                output.Append(Path(go)).Append(": ").Append(now[text]).Append('\n');
+        }
+        if (under == null)
+            shown = now;
+        return output.ToString();
+    }
+}
