@@ -11,6 +11,7 @@ using UnityEngine.UI;
 public class Session
 {
     Dictionary<Text, string> shown = new Dictionary<Text, string>();
+    List<(Text text, string line)> changes = new List<(Text, string)>();
 
     public bool Ended => Application.quitRequested;
 
@@ -51,10 +52,16 @@ public class Session
                 if (!double.TryParse(name, NumberStyles.Float, CultureInfo.InvariantCulture, out double seconds))
                     problem = "wait takes seconds";
                 else
-                    Engine.Advance(seconds);
+                    for (int i = 0; i < Math.Round(seconds / Engine.FrameSeconds); i++)
+                    {
+                        Engine.Frame();
+                        Track();
+                    }
                 break;
             case "show":
-                return Changes(name, true);
+                Track();
+                changes.Clear();
+                return Show(name);
             case "quit":
                 Application.Quit();
                 break;
@@ -62,7 +69,7 @@ public class Session
                 problem = "commands: click NAME [TEXT], type NAME TEXT, pick NAME INDEX, wait SECONDS, show [NAME], quit";
                 break;
         }
-        return (problem == null ? string.Empty : "(" + problem + ")\n") + Changes(null, false);
+        return (problem == null ? string.Empty : "(" + problem + ")\n") + Changes();
     }
 
     static IEnumerable<GameObject> All(string under = null)
@@ -132,24 +139,47 @@ public class Session
     }
 
     /// <summary>
-    /// The visible texts under an object (all when null) that changed since the last command, or
-    /// every one of them.
+    /// Notes each visible text that changed or came into view since it was last looked at.
     /// </summary>
-    string Changes(string under, bool every)
+    void Track()
     {
-        StringBuilder output = new StringBuilder();
         Dictionary<Text, string> now = new Dictionary<Text, string>();
-        foreach (GameObject go in All(under))
+        foreach (GameObject go in All())
         {
             Text text = go.GetComponent<Text>();
             if (text == null || text.text.Length == 0 || Hidden(go))
                 continue;
             now[text] = Shown(text);
-            if (every || !shown.TryGetValue(text, out string before) || before != now[text])
-                output.Append(Path(go)).Append(": ").Append(now[text]).Append('\n');
+            if (!shown.TryGetValue(text, out string before) || before != now[text])
+                changes.Add((text, Path(go) + ": " + now[text]));
         }
-        if (under == null)
-            shown = now;
+        shown = now;
+    }
+
+    /// <summary>
+    /// What changed during the command: a text's last value, or every value of one that came and
+    /// went, such as a message.
+    /// </summary>
+    string Changes()
+    {
+        Track();
+        StringBuilder output = new StringBuilder();
+        for (int i = 0; i < changes.Count; i++)
+            if (!shown.ContainsKey(changes[i].text) || !changes.Skip(i + 1).Any(c => c.text == changes[i].text))
+                output.Append(changes[i].line).Append('\n');
+        changes.Clear();
+        return output.ToString();
+    }
+
+    /// <summary>
+    /// Every visible text under an object (all when null).
+    /// </summary>
+    static string Show(string under)
+    {
+        StringBuilder output = new StringBuilder();
+        foreach (GameObject go in All(under))
+            if (go.GetComponent<Text>() is Text text && text.text.Length > 0 && !Hidden(go))
+                output.Append(Path(go)).Append(": ").Append(Shown(text)).Append('\n');
         return output.ToString();
     }
 }
