@@ -29,6 +29,7 @@ public static class Scenes
     /// <summary>
     /// What the scene would set on Master and Casino, read from src/GameData.json.
     /// </summary>
+#pragma warning disable CS0649 // set by the JSON reader
     class GameData
     {
         public Stat hp, energy, hunger;
@@ -40,6 +41,7 @@ public static class Scenes
         public List<Furniture> furniture;
         public PlayingCardValues[] cardDeck;
     }
+#pragma warning restore CS0649
 
     /// <summary>
     /// Starts the app as a phone does: registers the main scene and runs the loading scene until
