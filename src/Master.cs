@@ -1989,6 +1989,11 @@ public class Master : MonoBehaviour
                 f.level += 1;
                 furniture[furnitureDictionary[furnitureName]] = f;
                 ui.UpdateSpecificFurniture(furnitureDictionary[furnitureName]);
+                hasHPGem |= furnitureName == "Vitality Gem";
+                hasStamGem |= furnitureName == "Stamina Gem";
+                hasResGem |= furnitureName == "Resilience Gem";
+                hasIntGem |= furnitureName == "Int. Gem";
+                hasChaGem |= furnitureName == "Charisma Gem";
             }
             else
             {

@@ -332,8 +332,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Forgets every object, timer and scene load and the services' settings, as a fresh start
-        /// of the app.
+        /// Forgets every object, timer and scene load, as a fresh start of the app.
         /// </summary>
         public static void Reset()
         {
@@ -343,10 +342,6 @@ namespace UnityEngine
             timers.Clear();
             SceneManagement.SceneManager.loading.Clear();
             Application.quitRequested = false;
-            Social.Active = null;
-            GooglePlayGames.PlayGamesPlatform.signInSucceeds = true;
-            Advertisements.Advertisement.result = Advertisements.ShowResult.Finished;
-            Purchasing.PurchasingStore.SetPaid(false);
         }
 
         public static IEnumerable<GameObject> Roots => roots.ToList();

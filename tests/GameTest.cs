@@ -17,6 +17,9 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
+        GooglePlayGames.PlayGamesPlatform.signInSucceeds = true;
+        UnityEngine.Advertisements.Advertisement.result = UnityEngine.Advertisements.ShowResult.Finished;
+        UnityEngine.Purchasing.PurchasingStore.SetPaid(false);
         Directory.CreateDirectory(dir);
         Start();
     }
