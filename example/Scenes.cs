@@ -203,6 +203,7 @@ public static class Scenes
         ui.DDToggle.text = "Direct Deposit: Off";
         ui.foodMultText.text = ui.storeMultText.text = "1x";
         ui.progressText.text = "Next";
+        ui.workProgress.fillAmount = ui.classProgress.fillAmount = 0;
         stocks.timeToggleText.text = "1 day";
 
         // References between the objects.
