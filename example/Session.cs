@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public class Session
 {
-    Dictionary<Text, string> shown = new Dictionary<Text, string>();
+    Dictionary<Text, (string, int)> shown = new Dictionary<Text, (string, int)>();
     List<(Text text, string line)> changes = new List<(Text, string)>();
 
     public bool Ended => Application.quitRequested;
@@ -139,19 +139,20 @@ public class Session
     }
 
     /// <summary>
-    /// Notes each visible text that changed or came into view since it was last looked at.
+    /// Notes each visible text that changed or came into view since it was last looked at, and a
+    /// message shown again.
     /// </summary>
     void Track()
     {
-        Dictionary<Text, string> now = new Dictionary<Text, string>();
+        Dictionary<Text, (string, int)> now = new Dictionary<Text, (string, int)>();
         foreach (GameObject go in All())
         {
             Text text = go.GetComponent<Text>();
             if (text == null || text.text.Length == 0 || Hidden(go))
                 continue;
-            now[text] = Shown(text);
-            if (!shown.TryGetValue(text, out string before) || before != now[text])
-                changes.Add((text, Path(go) + ": " + now[text]));
+            now[text] = (Shown(text), text.version);
+            if (!shown.TryGetValue(text, out (string, int) before) || before.Item1 != now[text].Item1 || (text == Scenes.ui.msgText && before.Item2 != text.version))
+                changes.Add((text, Path(go) + ": " + Shown(text)));
         }
         shown = now;
     }

@@ -986,6 +986,7 @@ public class Master : MonoBehaviour
             amountOwned = AmountOwned(itemName, itemType);
             maxAmountStoreable = 100;
             amt = 1;
+            itemPrice = item.data.price;
         }
 
         if (cash >= itemPrice || itemType == "Luxury")

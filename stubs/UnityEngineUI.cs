@@ -59,7 +59,23 @@ namespace UnityEngine.UI
 
     public class Text : Component
     {
-        public string text = string.Empty;
+        string value = string.Empty;
+
+        /// <summary>
+        /// Counts the times the text is set, so a start can tell a text set again.
+        /// </summary>
+        public int version { get; private set; }
+
+        public string text
+        {
+            get => value;
+            set
+            {
+                this.value = value;
+                version++;
+            }
+        }
+
         public Color color = Color.black;
         public int fontSize = 40;
     }
