@@ -57,7 +57,7 @@ public class Master : MonoBehaviour
     public double crimeExp = 0;
     public string currentJob = string.Empty;
     private bool busy = false;
-    public int nextJob = 0;
+    public int nextJob = -1;
     public bool directDepost = false;
     public bool musicOn = true;
     public List<Job> degreeJobs = new List<Job>();
@@ -2600,6 +2600,7 @@ public class Master : MonoBehaviour
         inventory = new SerializableDictionary<string, SerializableDictionary<string, double>>();
         bookProgress = new SerializableDictionary<string, int>();
         currentJob = string.Empty;
+        nextJob = -1;
         for (int i = 0; i < jobs.Count; i++)
         {
             Job j = jobs[i];
