@@ -203,6 +203,9 @@ public static class Scenes
         ui.DDToggle.text = "Direct Deposit: Off";
         ui.foodMultText.text = ui.storeMultText.text = "1x";
         ui.progressText.text = "Next";
+        ui.curJobDesc.jobName.text = "Jobless!";
+        ui.curJobDesc.jobRate.text = "$0 / hr";
+        ui.curJobDesc.jobExp.text = "Exp: 0";
         ui.workProgress.fillAmount = ui.classProgress.fillAmount = 0;
         stocks.timeToggleText.text = "1 day";
 
