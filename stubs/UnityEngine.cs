@@ -418,12 +418,6 @@ namespace UnityEngine
             timers.Add(r);
         }
 
-        public static void Advance(double seconds)
-        {
-            for (int i = 0; i < Math.Round(seconds / FrameSeconds); i++)
-                Frame();
-        }
-
         /// <summary>
         /// Runs every timer and coroutine due within the next frame in time order, then the scene
         /// loads in progress.
