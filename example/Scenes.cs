@@ -118,8 +118,8 @@ public static class Scenes
         ui.curJobDesc.jobButton = Button("Work", ui.curJobDesc.transform, master.Work);
         ui.curMajorDesc = Node("curMajorDesc", named["SchoolPanel"]).AddComponent<MajorEntry>();
         ui.curMajorDesc.majorButton = Button("Attend", ui.curMajorDesc.transform, null);
-        ui.cashParticles = Particles("cashParticle", named["Job"]);
-        ui.schoolParticles = Particles("schoolParticle", named["SchoolPanel"]);
+        ui.cashParticles = Particles("cashParticle", root.transform);
+        ui.schoolParticles = Particles("schoolParticle", root.transform);
         ui.foodInvContent = Rect("Fridge");
         ui.bookInvContent = Rect("Bookshelf");
         ui.schoolContent = Rect("School");
@@ -133,7 +133,7 @@ public static class Scenes
         ui.defaultMenu = named["House"].GetComponent<Menu>();
         ui.circle = new Sprite { name = "circle" };
         Transform highlights = Node("Highlights", root.transform).transform;
-        ui.tutorialHighlights = Enumerable.Range(0, 17).Select(i => Node("highlight" + i, highlights, false).AddComponent<Image>()).ToArray();
+        ui.tutorialHighlights = Enumerable.Range(0, 15).Select(i => Node("highlight" + i, highlights, false).AddComponent<Image>()).ToArray();
         ui.IAPCashTexts = Enumerable.Range(1, 4).Select(i => Fill(Node("tier" + i, named["CashShop"]).AddComponent<InAppPurchase>())).ToList();
         ui.degreeJobDropDown = Node("degreeJobDropDown", named["Degree"]).AddComponent<Dropdown>();
         ui.degreeJobDropDown.captionText = Node("caption", ui.degreeJobDropDown.transform).AddComponent<Text>();
@@ -208,6 +208,7 @@ public static class Scenes
         ui.curJobDesc.jobExp.text = "Exp: 0";
         ui.workProgress.fillAmount = ui.classProgress.fillAmount = 0;
         stocks.timeToggleText.text = "1 day";
+        casino.BJHitButton.interactable = casino.BJStandButton.interactable = false;
 
         // References between the objects.
         master.ui = ui;

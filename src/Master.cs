@@ -2057,8 +2057,9 @@ public class Master : MonoBehaviour
         }
         if (hunger.currentValue < 0)
         {
-            AddHealth(Math.Floor(hunger.currentValue / 5));
+            double damage = Math.Floor(hunger.currentValue / 5);
             hunger.currentValue = 0;
+            AddHealth(damage);
         }
         ui.UpdateHunger();
     }
@@ -2164,7 +2165,7 @@ public class Master : MonoBehaviour
     {
         if (loadStamp == DateTime.MinValue)
         {
-            loadStamp = DateTime.UtcNow;
+            loadStamp = DateTime.UtcNow.AddSeconds(-sessionSeconds);
         }
 
         playerData.timeStamp = loadStamp.AddSeconds(sessionSeconds).ToString("o");

@@ -30,7 +30,9 @@ public class CasinoTests : GameTest
         Assert.Contains("Invalid input!", Do("type BJBetAmount ten", "click Deal"));
         Assert.Contains("Not enough cash!", Do("type BJBetAmount 5000", "click Deal"));
         Deck("10");
-        string shown = Do("type BJBetAmount 100", "click Deal", "wait 3");
+        string shown = Do("type BJBetAmount 100", "click Deal", "click BJHitButton", "click BJStandButton", "wait 3");
+        Assert.Contains("(no button BJHitButton", shown);
+        Assert.Contains("(no button BJStandButton", shown);
         Assert.Contains("Blackjack/currentHandTotalBJ: Current:\\n20", shown);
         Assert.Contains("Blackjack/currentHandTotalDealerBJ: Current:\\n?", shown);
         Assert.Equal(3 * 2, shown.Split('\n').Count(l => l == "Menus/Casino/cardsRect/Card/value: 10"));

@@ -14,6 +14,7 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
     protected Session session;
+    readonly StringWriter errors = new StringWriter();
 
     protected GameTest()
     {
@@ -21,6 +22,7 @@ public abstract class GameTest : IDisposable
         UnityEngine.Advertisements.Advertisement.result = UnityEngine.Advertisements.ShowResult.Finished;
         UnityEngine.Purchasing.PurchasingStore.SetPaid(false);
         Directory.CreateDirectory(dir);
+        Console.SetError(errors);
         Start();
     }
 
@@ -39,11 +41,13 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// Runs the commands and returns all that they printed.
+    /// Runs the commands and returns all that they printed, then what the engine logged.
     /// </summary>
     protected string Do(params string[] commands)
     {
-        return string.Concat(commands.Select(session.Run));
+        string shown = string.Concat(commands.Select(session.Run)) + errors;
+        errors.GetStringBuilder().Clear();
+        return shown;
     }
 
     /// <summary>

@@ -34,7 +34,7 @@ public class JobTests : GameTest
         Assert.Contains("curJobDesc/jobRate: $8.08 / hr", shown);
         Assert.Contains("curJobDesc/jobExp: Exp: 1 / Total: 1", shown);
         Assert.True(ui.cashParticles.GetChild(0).gameObject.activeSelf);
-        Do("wait 1");
+        Assert.DoesNotContain("[exception]", Do("click OpenStore", "click OpenJob", "wait 1.5"));
         Assert.False(ui.cashParticles.GetChild(0).gameObject.activeSelf);
         master.AddEnergy(-9);
         Assert.Contains("Too tired!", Do("click Work"));

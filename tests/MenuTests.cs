@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 using Xunit;
 
 public class MenuTests : GameTest
@@ -16,6 +17,7 @@ public class MenuTests : GameTest
         Do("click Next");
         Assert.False(ui.tutorialPanel.activeSelf);
         Assert.False(ui.blocker.activeSelf);
+        Assert.DoesNotContain(ui.tutorialHighlights, h => h.gameObject.activeSelf && h.color.Equals(Color.yellow));
     }
 
     [Fact]

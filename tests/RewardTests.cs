@@ -131,6 +131,7 @@ public class RewardTests : GameTest
         Assert.Equal(2, master.charisma);
         Assert.Equal(0, master.GetJob("Dishwasher").experience);
         Assert.Equal(6, master.hp.currentValue);
+        Assert.Equal(25, master.hunger.currentValue);
         Assert.Equal(12, master.hp.maxValue);
         Do("click warningButton");
         Assert.False(ui.warningBox.activeSelf);

@@ -23,6 +23,7 @@ public class SaveTests : GameTest
         Do("click warningButton");
         Assert.True(session.Ended);
         Assert.Contains("<cash>15</cash>", File.ReadAllText(SavePath));
+        Assert.DoesNotContain("cheaterText", Start());
     }
 
     [Fact]

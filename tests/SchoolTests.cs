@@ -22,6 +22,7 @@ public class SchoolTests : GameTest
         Assert.Contains("Top/energyText: 9 / 10", shown);
         Assert.Contains("curMajorDesc/credits: 1 credits - Undergrad", shown);
         Assert.True(ui.schoolParticles.GetChild(0).gameObject.activeSelf);
+        Assert.DoesNotContain("[exception]", Do("click CloseSchoolPanel", "click majorButton Business", "wait 1.5"));
         SetCredits("Business", 99);
         shown = Do("click Attend", "wait 1.5");
         Assert.Contains("You graduated!\\nEarned:\\nAssociate's in Business!", shown);
