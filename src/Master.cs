@@ -1990,11 +1990,7 @@ public class Master : MonoBehaviour
                 f.level += 1;
                 furniture[furnitureDictionary[furnitureName]] = f;
                 ui.UpdateSpecificFurniture(furnitureDictionary[furnitureName]);
-                hasHPGem |= furnitureName == "Vitality Gem";
-                hasStamGem |= furnitureName == "Stamina Gem";
-                hasResGem |= furnitureName == "Resilience Gem";
-                hasIntGem |= furnitureName == "Int. Gem";
-                hasChaGem |= furnitureName == "Charisma Gem";
+                SetGemFlag(furnitureName);
             }
             else
             {
@@ -2005,6 +2001,18 @@ public class Master : MonoBehaviour
         {
             ui.Message("Not enough cash!");
         }
+    }
+
+    /// <summary>
+    /// Sets the flag of an owned gem piece, so its bonus progress is added.
+    /// </summary>
+    public void SetGemFlag(string furnitureName)
+    {
+        hasHPGem |= furnitureName == "Vitality Gem";
+        hasStamGem |= furnitureName == "Stamina Gem";
+        hasResGem |= furnitureName == "Resilience Gem";
+        hasIntGem |= furnitureName == "Int. Gem";
+        hasChaGem |= furnitureName == "Charisma Gem";
     }
 
     public double GetHouseUpgradeCost()

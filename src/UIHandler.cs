@@ -1176,21 +1176,7 @@ public class UIHandler : MonoBehaviour {
                 // Owning a gem piece sets the matching master flag. Only owned pieces reach this
                 // point.
                 if(isLuxury) {
-                    if(curFurniture.furnitureName == "Vitality Gem") {
-                        master.hasHPGem = true;
-                    }
-                    if(curFurniture.furnitureName == "Stamina Gem") {
-                        master.hasStamGem = true;
-                    }
-                    if(curFurniture.furnitureName == "Resilience Gem") {
-                        master.hasResGem = true;
-                    }
-                    if(curFurniture.furnitureName == "Int. Gem") {
-                        master.hasIntGem = true;
-                    }
-                    if(curFurniture.furnitureName == "Charisma Gem") {
-                        master.hasChaGem = true;
-                    }
+                    master.SetGemFlag(curFurniture.furnitureName);
                 }
             }
             // Stores the edited curFurniture back into the list so the entryIndex, graphic and
