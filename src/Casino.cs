@@ -542,9 +542,9 @@ public class Casino : MonoBehaviour
 	{
 		dealerDownCardBJ.Flip ();
 		currentHandTotalDealerBJ.text = DealerHandTotalString ();
-		// The dealer draws while the low total is under 17, and stops early once a soft total
-		// lands in 17..21. This means the dealer stands on soft 17.
-		while (TotalCards(currentDealerHandBJ, false) < 17)
+		// The dealer draws while the low total is under 17, unless a soft total is in 17..21, and
+		// stops once a soft total lands there. This means the dealer stands on soft 17.
+		while (TotalCards(currentDealerHandBJ, false) < 17 && (TotalCards(currentDealerHandBJ, true) < 17 || TotalCards(currentDealerHandBJ, true) > 21))
 		{
 			yield return new WaitForSeconds (1f);
 			GameObject card = Instantiate (cardPrefab, cardsRect);
@@ -638,12 +638,13 @@ public class Casino : MonoBehaviour
 	}
 
 	/// <summary>
-	/// With high set, every ace counts 11, so two aces give 22. The true best total is never
-	/// computed; callers compare the low and high totals.
+	/// With high set, the first ace counts 11 and any other 1, so two aces give 12. Callers
+	/// compare the low and high totals.
 	/// </summary>
 	public int TotalCards (List <PlayingCardValues> input, bool high)
 	{
 		int final = 0;
+		bool aceHigh = false;
 		for (int i = 0; i < input.Count; i ++)
 		{
 			int parse = 0;
@@ -660,8 +661,11 @@ public class Casino : MonoBehaviour
 			}
 			else
 			{
-				if (high)
+				if (high && !aceHigh)
+				{
 					final += 11;
+					aceHigh = true;
+				}
 				else
 					final += 1;
 				continue;

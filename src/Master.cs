@@ -462,7 +462,7 @@ public class Master : MonoBehaviour
         }
         if (secondsSinceLastScoreUpdate >= 300)
         {
-            if (playGames.authenticated && lifetimeCash > highestLifeTimeCash)
+            if (playGames.authenticated && lifetimeCash >= highestLifeTimeCash)
             {
                 playGames.AddScoreToLeaderboard("LEADERBOARD_ID_LIFE_SCORE", CalculateLifeScore());
             }
@@ -797,7 +797,7 @@ public class Master : MonoBehaviour
         {
             playerMajorLevel = GetMajorLevel(job.data.schoolReq.majorName);
         }
-        if (playerMajorLevel != string.Empty && playerMajorLevel != job.data.schoolReq.degreeLevel)
+        if (playerMajorLevel != string.Empty && GetCreditRequirement(playerMajorLevel) < GetCreditRequirement(job.data.schoolReq.degreeLevel))
         {
             requirementsMessage += "Need " + job.data.schoolReq.degreeLevel + "'s in " + job.data.schoolReq.majorName + ".\n";
         }
@@ -837,7 +837,7 @@ public class Master : MonoBehaviour
         }
         if (requirementsMessage.Length > 0)
         {
-            requirementsMessage = requirementsMessage.Substring(0, requirementsMessage.Length - System.Environment.NewLine.Length + 1);
+            requirementsMessage = requirementsMessage.Substring(0, requirementsMessage.Length - 1);
         }
         return requirementsMessage;
     }
@@ -1744,7 +1744,7 @@ public class Master : MonoBehaviour
         }
         if (requirementsMessage.Length > 0)
         {
-            requirementsMessage = requirementsMessage.Substring(0, requirementsMessage.Length - System.Environment.NewLine.Length + 1);
+            requirementsMessage = requirementsMessage.Substring(0, requirementsMessage.Length - 1);
         }
         return requirementsMessage;
     }
@@ -1860,21 +1860,21 @@ public class Master : MonoBehaviour
     private void AddToBankBalance(double amt)
     {
         bankBalance += amt;
-        AddCash(-amt);
+        cash -= amt;
+        ui.UpdateCashText();
         ui.UpdateBank();
     }
 
     /// <summary>
     /// Adds money to the bank balance amount without altering
-    /// cash. This is used for direct deposit, lifetime cash amounts,
-    /// and total cash earned.
+    /// cash. This is used for direct deposit and offline interest;
+    /// callers add to lifetime cash themselves.
     /// </summary>
     /// <param name="amt">Amt.</param>
     private void AddBankLoad(double amt)
     {
         double rawAmt = Math.Round(Math.Floor(amt * 100) / 100, 2);
         bankBalance += rawAmt;
-        lifetimeCash += rawAmt;
         ui.UpdateBankNoClear();
     }
 
@@ -2253,7 +2253,7 @@ public class Master : MonoBehaviour
                 lastSaveStamp = DateTime.UtcNow;
                 playerData.timeStamp = lastSaveStamp.ToString("o");
             }
-            loadStamp = DateTime.UtcNow;
+            loadStamp = DateTime.UtcNow.AddSeconds(-sessionSeconds);
             long elapsedSeconds = (long)(DateTime.UtcNow - lastSaveStamp).TotalSeconds;
             if (elapsedSeconds < 0)
             {
@@ -2606,6 +2606,7 @@ public class Master : MonoBehaviour
         business.totalSpent = 0;
         bus.ResetInitialize();
         totalExp = 0;
+        crimeExp = 0;
         inventory = new SerializableDictionary<string, SerializableDictionary<string, double>>();
         bookProgress = new SerializableDictionary<string, int>();
         currentJob = string.Empty;

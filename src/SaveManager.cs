@@ -127,13 +127,17 @@ public class SaveManager : MonoBehaviour
 
     /// <summary>
     /// Copies the chosen file over the main save first, so later loads read the restored data.
+    /// When the chosen file is the main save, it is read where it is.
     /// </summary>
     public PlayerData LoadPlayerBackup()
     {
         string path = GetPathOfOldestXML();
-        if (File.Exists(playerPath))
-        { System.IO.File.Delete(playerPath); }
-        System.IO.File.Copy(path, playerPath);
+        if (path != Path.GetFullPath(playerPath))
+        {
+            if (File.Exists(playerPath))
+            { System.IO.File.Delete(playerPath); }
+            System.IO.File.Copy(path, playerPath);
+        }
 
         XmlSerializer serializer = new XmlSerializer(typeof(PlayerData));
         using (FileStream stream = new FileStream(path, FileMode.Open))

@@ -132,8 +132,9 @@ public class StockMarket : MonoBehaviour
         if (stockInput.text != string.Empty)
         {
             Stock stock = stocks[currentStock];
-            // long.Parse throws on non-numeric or out-of-range input.
-            long amt = long.Parse(stockInput.text);
+            // Non-numeric or out-of-range input reads as 0.
+            long amt = 0;
+            long.TryParse(stockInput.text, out amt);
             if (amt > 0)
             {
                 if (amt * stock.price <= master.cash)
@@ -142,9 +143,8 @@ public class StockMarket : MonoBehaviour
 
                     stock.sharesOwned += amt;
 
-                    // Purchase price is overwritten with the latest price, not averaged with
-                    // earlier buys.
-                    stock.purchasePrice = stock.price;
+                    // Purchase price is averaged over the shares owned.
+                    stock.purchasePrice = (stock.purchasePrice * (stock.sharesOwned - amt) + stock.price * amt) / stock.sharesOwned;
 
                     if (stock.price > 0.1f) { currentPrice.text = "Current:\n" + stock.price.ToString("n2") + "\nOwned:\n" + stock.sharesOwned.ToString(); }
                     else { currentPrice.text = "Current:\n" + stock.price.ToString("n3") + "\nOwned:\n" + stock.sharesOwned.ToString(); }
@@ -175,7 +175,8 @@ public class StockMarket : MonoBehaviour
         if (stockInput.text != string.Empty)
         {
             Stock stock = stocks[currentStock];
-            long amt = long.Parse(stockInput.text);
+            long amt = 0;
+            long.TryParse(stockInput.text, out amt);
             if (amt > 0)
             {
                 if (amt <= stock.sharesOwned)

@@ -191,9 +191,14 @@ public class UIHandler : MonoBehaviour {
             Destroy(furnitureEntries[i].gameObject);
         }
 
+        for(int i = 0; i < luxuryEntries.Count; i++) {
+            Destroy(luxuryEntries[i].gameObject);
+        }
+
         storeEntries.Clear();
         majorEntries.Clear();
         furnitureEntries.Clear();
+        luxuryEntries.Clear();
 
         jobDegreeTypes = inventoryEntries.Keys.ToList<string>();
         for(int i = 0; i < jobDegreeTypes.Count; i++) {
@@ -527,6 +532,10 @@ public class UIHandler : MonoBehaviour {
         // jobs in the same order.
         jobEntries[index].jobExp.text = "Job Exp: " + master.jobs[index].experience.ToString() + " / Required: " + master.jobs[index].data.expReq.MakeString();
         jobEntries[index].jobRate.text = "$" + master.jobs[index].hourlyRate.MakeString() + " / hr";
+        // Only the current job is shown in the current job panel.
+        if(master.jobs[index].label != master.currentJob) {
+            return;
+        }
         curJobDesc.jobRate.text = "$" + master.jobs[index].hourlyRate.MakeString() + " / hr";
         curJobDesc.jobExp.text = "Exp: " + master.jobs[index].experience.ToString() + " / Total: " + master.totalExp.ToString();
         // A boost shows 1.5 times the rate in the current job panel only. A rate of 100 shows as
@@ -610,6 +619,9 @@ public class UIHandler : MonoBehaviour {
         JobEntry jobEntry = degreeJobEntries[job.data.schoolReq.majorName][jobName];
         jobEntry.jobExp.text = "Job Exp: " + job.experience.ToString() + " / Required: " + job.data.expReq.MakeString();
         jobEntry.jobRate.text =  "$" + job.hourlyRate.MakeString() + " / hr";
+        if(jobName != master.currentJob) {
+            return;
+        }
         curJobDesc.jobRate.text = "$" + job.hourlyRate.MakeString() + " / hr";
         curJobDesc.jobExp.text = "Exp: " + job.experience.ToString() + " / Total: " + master.totalExp.ToString();
         if(master.boosting) {
@@ -619,11 +631,11 @@ public class UIHandler : MonoBehaviour {
 
     public void PopulateDegreeDropdown() {
         string[] majorTypes = master.majorDictionary.Keys.ToArray();
+        degreeJobDropDown.options.Clear();
         for(int i = 0; i < majorTypes.Length; i++) {
             degreeJobDropDown.options.Add(new Dropdown.OptionData(majorTypes[i]));
         }
-        // Always selects the first major. Options are added on each call without clearing existing
-        // ones.
+        // Always selects the first major. The options are cleared and added again on each call.
         degreeJobDropDown.value = 0;
         lastDegreeDropDownValue = degreeJobDropDown.options[degreeJobDropDown.value].text;
         degreeJobDropDown.RefreshShownValue();
@@ -705,6 +717,9 @@ public class UIHandler : MonoBehaviour {
         JobEntry jobEntry = criminalJobDictionary[jobName];
         jobEntry.jobExp.text = "Job Exp: " + job.experience.ToString() + " / Required: " + job.data.expReq.MakeString();
         jobEntry.jobRate.text = "$" + minWage.MakeString() + " to " + maxWage.MakeString() + " / hr";
+        if(jobName != master.currentJob) {
+            return;
+        }
         // The current job panel uses a dash between the two amounts, while the boosted text uses
         // "to".
         curJobDesc.jobRate.text = "$" + minWage.MakeString() + "-" + maxWage.MakeString() + " / hr";
@@ -1106,7 +1121,7 @@ public class UIHandler : MonoBehaviour {
         List<Furniture> luxuryFurniture = splitFurniture[1];
         List<Furniture> basicFurniture = splitFurniture[0];
         furnitureContent.sizeDelta = new Vector2(furnitureContent.sizeDelta.x, 250f * basicFurniture.Count);
-        luxuryContent.sizeDelta = new Vector2(furnitureContent.sizeDelta.x, 250f * luxuryFurniture.Count);
+        luxuryContent.sizeDelta = new Vector2(luxuryContent.sizeDelta.x, 250f * luxuryFurniture.Count);
         int index = 0;
         // Walks master.furniture in its own order. The vertical slot comes from IndexOf in the
         // split lists, while entryIndex counts entries added so far. The two agree only if

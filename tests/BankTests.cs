@@ -17,9 +17,11 @@ public class BankTests : GameTest
         Assert.Contains("Not enough in account.", Do("type bankInput 2 million", "click Withdraw"));
         Assert.Contains("Bank/bankBalance: Balance: $1,001.5", Do("wait 30"));
         Assert.Contains("Top/cashText: $500", Do("type bankInput 500", "click Withdraw"));
+        Assert.Equal(1000, master.lifetimeCash);
         Do("click Options", "click ToggleDD", "click Options", "click OpenJobSearch", "click OpenTier1", "click jobButton Dishwasher", "click OpenJob", "click Work", "wait 1.5");
         Assert.Equal(509.5, master.bankBalance);
         Assert.Equal(500, master.cash);
+        Assert.Equal(1008, master.lifetimeCash);
     }
 
     [Fact]

@@ -21,6 +21,17 @@ public class CasinoTests : GameTest
         return Enumerable.Range(0, casino.cardsRect.childCount).Count(i => ((RectTransform)casino.cardsRect.GetChild(i)).anchoredPosition.y > 0);
     }
 
+    /// <summary>
+    /// Deals a hand from a shoe stacked in dealing order: the player's two cards, the dealer's
+    /// two, then the draws.
+    /// </summary>
+    void DealFromShoe(params string[] values)
+    {
+        Do("wait 3", "type BJBetAmount 100", "click Deal");
+        casino.currentDeck = values.Select(v => new PlayingCardValues { value = v }).ToArray();
+        Do("wait 3");
+    }
+
     [Fact]
     public void BlackjackTakesABetAndSettlesADrawABustAndADealerBust()
     {
@@ -57,7 +68,22 @@ public class CasinoTests : GameTest
         Assert.Equal(9, DealerCards());
         Assert.Equal(900, master.cash);
         Deck("A");
-        Assert.Contains("Blackjack/currentHandTotalBJ: Current:\\n2/22", Do("wait 3", "type BJBetAmount 100", "click Deal", "wait 3"));
+        Assert.Contains("Blackjack/currentHandTotalBJ: Current:\\n2/12", Do("wait 3", "type BJBetAmount 100", "click Deal", "wait 3"));
+    }
+
+    [Fact]
+    public void OneAceCountsElevenSoTheDealerStandsOnASoftSeventeen()
+    {
+        Playing(1000);
+        Do("click OpenCasino", "click OpenBlackjack");
+        DealFromShoe("10", "10", "A", "6", "5", "5", "5");
+        Assert.Contains("You win!", Do("click BJStandButton", "wait 2"));
+        Assert.Equal(2, DealerCards());
+        Assert.Equal(1100, master.cash);
+        DealFromShoe("A", "A", "10", "10", "9");
+        Assert.Contains("Blackjack/currentHandTotalBJ: Current:\\n11/21", Do("click BJHitButton"));
+        Assert.Contains("You win!", Do("click BJStandButton", "wait 2"));
+        Assert.Equal(1200, master.cash);
     }
 
     [Theory]
@@ -81,7 +107,7 @@ public class CasinoTests : GameTest
         List<PlayingCardValues> hand = new[] { "A", "6", "K" }.Select(v => new PlayingCardValues { value = v }).ToList();
         Assert.Equal(17, casino.TotalCards(hand, false));
         Assert.Equal(27, casino.TotalCards(hand, true));
-        Assert.Equal(22, casino.TotalCards(new[] { "A", "A" }.Select(v => new PlayingCardValues { value = v }).ToList(), true));
+        Assert.Equal(12, casino.TotalCards(new[] { "A", "A" }.Select(v => new PlayingCardValues { value = v }).ToList(), true));
     }
 
     [Theory]

@@ -21,6 +21,7 @@ public class RewardTests : GameTest
     public void StatsShowTheLifeAndAResetTradesItForAMultiplier()
     {
         Playing(1e13);
+        master.crimeExp = 100;
         string shown = Do("click OpenJobSearch", "click OpenTier1", "click jobButton Dishwasher", "wait 2", "click OpenStats");
         Assert.Contains("Stats/lifetimeCashText: Lifetime Cash\\n$10.00 Trillion", shown);
         Assert.Contains("Stats/playTimeText: Total Play Time: 00:00:00:02", shown);
@@ -32,6 +33,7 @@ public class RewardTests : GameTest
         Assert.Contains("Top/cashText: $0", shown);
         Assert.Contains("Stats/currentMultiplierText: Current Multiplier: 300.00", shown);
         Assert.Equal(8 * 301, master.GetJob("Dishwasher").hourlyRate);
+        Assert.Equal(0, master.crimeExp);
         master.AddCash(1000);
         Assert.Contains("Progress 1/2.", Do("click OpenHouse", "click OpenFurniture", "click upgradeButton Barbell", "click HouseFurniture Barbell", "wait 1.5"));
     }
@@ -54,6 +56,7 @@ public class RewardTests : GameTest
         Assert.Contains("CashShop/tier1/labelText: $25,000", Do("show tier1"));
         Assert.Contains("Your multiplier has increased by\\n5.00!", Do("click mult3"));
         Assert.Equal(5, master.multiplier);
+        Assert.Contains("Job/curJobDesc/jobRate: $0 / hr", Do("click OpenJob", "show curJobDesc"));
         Assert.Equal(8 * 6, master.GetJob("Dishwasher").hourlyRate);
     }
 
@@ -91,7 +94,7 @@ public class RewardTests : GameTest
     {
         Assert.True(Object("Game").GetComponent<PlayGamesHandler>().authenticated);
         Playing();
-        Do("click Options", "click ToggleDD", "click OpenJobSearch", "click OpenTier1", "click jobButton Dishwasher");
+        Do("click OpenJobSearch", "click OpenTier1", "click jobButton Dishwasher");
         master.AddCash(1000);
         Assert.Contains("ACHIEVEMENT_ID_FIRST_JOB", PlayGamesPlatform.Instance.achievements.Keys);
         Assert.Contains("ACHIEVEMENT_ID_THOUSANDAIRE", PlayGamesPlatform.Instance.achievements.Keys);

@@ -105,6 +105,11 @@ public class SaveTests : GameTest
         Assert.Contains("Job/curJobDesc/jobName: Jobless!", Do("click OpenJob"));
         Do("wait 30");
         Assert.Contains("<cash>700</cash>", File.ReadAllText(SavePath));
+        File.Delete(BackupPath);
+        File.WriteAllText(SavePath, "not a save");
+        Start();
+        Do("click warningButton");
+        Assert.True(File.Exists(SavePath));
     }
 
     [Fact]
