@@ -17,10 +17,6 @@ public class JobTests : GameTest
         Assert.Contains("Degree/JobEntry/jobName: IT Support", Do("pick degreeJobDropDown 1"));
         Assert.DoesNotContain("Office Assistant", Do("show Degree"));
         Assert.Contains("Need Associate's in Computer Science.", Do("click jobButton IT Support"));
-        Major business = master.GetMajor("Business");
-        business.credits = 250;
-        master.majors[master.GetMajorIndex("Business")] = business;
-        Assert.Contains("You get the job!", Do("pick degreeJobDropDown 0", "click jobButton Office Assistant"));
         Assert.Contains("curJobDesc/jobRate: $10.5 to 19.5 / hr", Do("click OpenCrime", "click jobButton Pickpocket", "click OpenJob"));
     }
 

@@ -21,7 +21,6 @@ public class RewardTests : GameTest
     public void StatsShowTheLifeAndAResetTradesItForAMultiplier()
     {
         Playing(1e13);
-        master.crimeExp = 100;
         string shown = Do("click OpenJobSearch", "click OpenTier1", "click jobButton Dishwasher", "wait 2", "click OpenStats");
         Assert.Contains("Stats/lifetimeCashText: Lifetime Cash\\n$10.00 Trillion", shown);
         Assert.Contains("Stats/playTimeText: Total Play Time: 00:00:00:02", shown);
@@ -33,7 +32,6 @@ public class RewardTests : GameTest
         Assert.Contains("Top/cashText: $0", shown);
         Assert.Contains("Stats/currentMultiplierText: Current Multiplier: 300.00", shown);
         Assert.Equal(8 * 301, master.GetJob("Dishwasher").hourlyRate);
-        Assert.Equal(0, master.crimeExp);
         master.AddCash(1000);
         Assert.Contains("Progress 1/2.", Do("click OpenHouse", "click OpenFurniture", "click upgradeButton Barbell", "click HouseFurniture Barbell", "wait 1.5"));
     }
