@@ -542,8 +542,8 @@ public class Casino : MonoBehaviour
 	{
 		dealerDownCardBJ.Flip ();
 		currentHandTotalDealerBJ.text = DealerHandTotalString ();
-		// The dealer draws while the low total is under 17, unless a soft total is in 17..21, and
-		// stops once a soft total lands there. This means the dealer stands on soft 17.
+		// The dealer draws while the low total is under 17, unless a soft total is in 17..21. This
+		// means the dealer stands on soft 17.
 		while (TotalCards(currentDealerHandBJ, false) < 17 && (TotalCards(currentDealerHandBJ, true) < 17 || TotalCards(currentDealerHandBJ, true) > 21))
 		{
 			yield return new WaitForSeconds (1f);
@@ -557,12 +557,6 @@ public class Casino : MonoBehaviour
 			currentDealerHandBJ.Add (c.values);
 			currentCardInstances.Add (card);
 			currentHandTotalDealerBJ.text = DealerHandTotalString ();
-
-			int total = TotalCards(currentDealerHandBJ, true);
-			if (total <= 21 && total >= 17)
-			{
-				break;
-			}
 		}
 		int playerTotalLow = TotalCards (currentHandBJ, false);
 		int playerTotalHigh = TotalCards (currentHandBJ, true);

@@ -1926,17 +1926,7 @@ public class Master : MonoBehaviour
             {
                 if (bankBalance >= amtTwo)
                 {
-                    if (!directDepost)
-                    {
-                        AddToBankBalance(-amtTwo);
-                    }
-                    else
-                    {
-                        bool tempDD = directDepost;
-                        directDepost = false;
-                        AddToBankBalance(-amtTwo);
-                        directDepost = tempDD;
-                    }
+                    AddToBankBalance(-amtTwo);
                 }
                 else
                 {
