@@ -70,7 +70,7 @@ public class SaveManager : MonoBehaviour
         }
         else
         {
-            path = GetPathOfEarliestXML();
+            path = GetPathOfNewestXML();
         }
 
         XmlSerializer serializer = new XmlSerializer(typeof(PlayerData));
@@ -83,10 +83,9 @@ public class SaveManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite its name this picks the most recently written file. With no .xml files, files[0]
-    /// throws.
+    /// Picks the most recently written .xml; with no files present, files[0] throws.
     /// </summary>
-    private string GetPathOfEarliestXML()
+    private string GetPathOfNewestXML()
     {
         DirectoryInfo directory = new DirectoryInfo(Application.persistentDataPath + "/");
         FileInfo[] files = directory.GetFiles("*.xml", SearchOption.TopDirectoryOnly);
