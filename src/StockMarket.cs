@@ -43,12 +43,12 @@ public class StockMarket : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        Vector3[] worldCorner = new Vector3[4];
-        stockGraph.rectTransform.GetLocalCorners(worldCorner);
-        xMin = worldCorner[0].x;
-        xMax = worldCorner[2].x;
-        yMin = worldCorner[0].y;
-        yMax = worldCorner[2].y;
+        Vector3[] localCorners = new Vector3[4];
+        stockGraph.rectTransform.GetLocalCorners(localCorners);
+        xMin = localCorners[0].x;
+        xMax = localCorners[2].x;
+        yMin = localCorners[0].y;
+        yMax = localCorners[2].y;
     }
 
     public void Initialize(List<Stock> stockList)
@@ -246,7 +246,7 @@ public class StockMarket : MonoBehaviour
         {
             // X steps use count, not prices.Count, so a partial hour list spans only part of the
             // width.
-            points[i] = new Vector2(xMin + (i) * ( (xMax - xMin) / (count - 1)), yMin + (yMax - yMin) * ((prices[i] - min) / (max - min)));
+            points[i] = new Vector2(xMin + i * ((xMax - xMin) / (count - 1)), yMin + (yMax - yMin) * ((prices[i] - min) / (max - min)));
         }
 
         graphLine.SetPoints(points);
@@ -312,8 +312,7 @@ public class StockMarket : MonoBehaviour
     /// </summary>
     private Stock GetRandomStock()
     {
-        Stock s;
-        s = new Stock();
+        Stock s = new Stock();
 
         s.dayPrices = new List<float>();
         s.hourPrices = new List<float>();
@@ -353,13 +352,13 @@ public class StockMarket : MonoBehaviour
             {
                 if (s.upTrend)
                 {
-                    s.price = s.price + ((((Random.value / (300 + (Random.value * 2))) * s.price)));
+                    s.price = s.price + Random.value / (300 + Random.value * 2) * s.price;
                     // Weight falls by up to 0.1 per step, so trends end within about ten steps.
                     s.trendWeight -= Random.value / 10;
                 }
                 if (s.downTrend)
                 {
-                    s.price = s.price - ((((Random.value / (300 + (Random.value * 2))) * s.price)));
+                    s.price = s.price - Random.value / (300 + Random.value * 2) * s.price;
                     s.trendWeight -= Random.value / 10;
                 }
             }
@@ -380,13 +379,13 @@ public class StockMarket : MonoBehaviour
             if (rand < 0.5f)
             {
                 s.upTrend = true;
-                s.price = s.price + ((((Random.value / (100 + (Random.value))) * s.price)));
+                s.price = s.price + Random.value / (100 + Random.value) * s.price;
                 s.trendWeight = Random.value;
             }
             else
             {
                 s.downTrend = true;
-                s.price = s.price - ((((Random.value / (100 + (Random.value))) * s.price)));
+                s.price = s.price - Random.value / (100 + Random.value) * s.price;
                 s.trendWeight = Random.value;
             }
         }
@@ -407,8 +406,8 @@ public class StockMarket : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears the tickers used list? No: usedTickers is kept, so new tickers still avoid earlier
-    /// ones.
+    /// Replaces the stocks with five new ones; usedTickers is kept, so new tickers still avoid
+    /// earlier ones.
     /// </summary>
     public void ResetStocks()
     {
