@@ -1505,15 +1505,14 @@ public class Master : MonoBehaviour
     /// <param name="itemName">Item name.</param>
     public double GetMaxFood(string itemName)
     {
-        double maxHunger;
         Item item = items[itemDictionary[itemName]];
-        maxHunger = item.data.effectAmount;
-        double foodOwned = Math.Ceiling((hunger.maxValue - hunger.currentValue) / maxHunger);
-        if (foodOwned >= AmountOwned(itemName, GetItemType(itemName)))
+        double hungerPerFood = item.data.effectAmount;
+        double foodNeeded = Math.Ceiling((hunger.maxValue - hunger.currentValue) / hungerPerFood);
+        if (foodNeeded >= AmountOwned(itemName, GetItemType(itemName)))
         {
             return AmountOwned(itemName, GetItemType(itemName));
         }
-        return foodOwned;
+        return foodNeeded;
     }
 
     /// <summary>
@@ -1732,15 +1731,15 @@ public class Master : MonoBehaviour
     {
         Major m = GetMajor(majorName);
         string requirementsMessage = string.Empty;
-        double userInt = GetMajorLevelNum(majorName) * m.data.intReq;
-        double userCha = GetMajorLevelNum(majorName) * m.data.chaReq;
-        if (intelligence < userInt)
+        double intRequired = GetMajorLevelNum(majorName) * m.data.intReq;
+        double chaRequired = GetMajorLevelNum(majorName) * m.data.chaReq;
+        if (intelligence < intRequired)
         {
-            requirementsMessage += "Need " + userInt.ToString() + " intelligence.\n";
+            requirementsMessage += "Need " + intRequired.ToString() + " intelligence.\n";
         }
-        if (charisma < userCha)
+        if (charisma < chaRequired)
         {
-            requirementsMessage += "Need " + userCha.ToString() + " charisma.\n";
+            requirementsMessage += "Need " + chaRequired.ToString() + " charisma.\n";
         }
         if (requirementsMessage.Length > 0)
         {
@@ -1763,8 +1762,8 @@ public class Master : MonoBehaviour
         {
             if (cash >= amt)
             {
-                double amtTwo = GetEnergyCostOfClass(majorName);
-                if (energy.currentValue >= amtTwo)
+                double energyCost = GetEnergyCostOfClass(majorName);
+                if (energy.currentValue >= energyCost)
                 {
                     currentAction = majorName;
                     ui.AttendClass();
@@ -1873,8 +1872,8 @@ public class Master : MonoBehaviour
     /// <param name="amt">Amt.</param>
     private void AddBankLoad(double amt)
     {
-        double rawAmt = Math.Round(Math.Floor(amt * 100) / 100, 2);
-        bankBalance += rawAmt;
+        double roundedAmt = Math.Round(Math.Floor(amt * 100) / 100, 2);
+        bankBalance += roundedAmt;
         ui.UpdateBankNoClear();
     }
 
@@ -1888,12 +1887,12 @@ public class Master : MonoBehaviour
         double amt = 0;
         if (enteredAmt.TryExtendedParse(ref amt))
         {
-            double amtTwo = Math.Round(Math.Floor(amt * 100) / 100, 2);
-            if (amtTwo > 0)
+            double roundedAmt = Math.Round(Math.Floor(amt * 100) / 100, 2);
+            if (roundedAmt > 0)
             {
-                if (cash >= amtTwo)
+                if (cash >= roundedAmt)
                 {
-                    AddToBankBalance(amtTwo);
+                    AddToBankBalance(roundedAmt);
                 }
                 else
                 {
@@ -1921,12 +1920,12 @@ public class Master : MonoBehaviour
         double amt = 0;
         if (enteredAmt.TryExtendedParse(ref amt))
         {
-            double amtTwo = Math.Round(Math.Floor(amt * 100) / 100, 2);
-            if (amtTwo > 0)
+            double roundedAmt = Math.Round(Math.Floor(amt * 100) / 100, 2);
+            if (roundedAmt > 0)
             {
-                if (bankBalance >= amtTwo)
+                if (bankBalance >= roundedAmt)
                 {
-                    AddToBankBalance(-amtTwo);
+                    AddToBankBalance(-roundedAmt);
                 }
                 else
                 {
