@@ -162,15 +162,15 @@ public class UIHandler : MonoBehaviour {
         for(int i = 0; i < jobEntries.Count; i++) {
             Destroy(jobEntries[i].gameObject);
         }
-        List<string> jobDegreeTypes = degreeJobEntries.Keys.ToList<string>();
+        List<string> jobDegreeTypes = degreeJobEntries.Keys.ToList();
         for(int i = 0; i < jobDegreeTypes.Count; i++) {
-            List<string> jobNames = degreeJobEntries[jobDegreeTypes[i]].Keys.ToList<string>();
+            List<string> jobNames = degreeJobEntries[jobDegreeTypes[i]].Keys.ToList();
             for(int j = 0; j < jobNames.Count; j++) {
                 Destroy(degreeJobEntries[jobDegreeTypes[i]][jobNames[j]].gameObject);
             }
         }
 
-        jobDegreeTypes = criminalJobDictionary.Keys.ToList<string>();
+        jobDegreeTypes = criminalJobDictionary.Keys.ToList();
         for(int i = 0; i < jobDegreeTypes.Count; i++) {
             Destroy(criminalJobDictionary[jobDegreeTypes[i]].gameObject);
         }
@@ -200,9 +200,9 @@ public class UIHandler : MonoBehaviour {
         furnitureEntries.Clear();
         luxuryEntries.Clear();
 
-        jobDegreeTypes = inventoryEntries.Keys.ToList<string>();
+        jobDegreeTypes = inventoryEntries.Keys.ToList();
         for(int i = 0; i < jobDegreeTypes.Count; i++) {
-            List<string> jobNames = inventoryEntries[jobDegreeTypes[i]].Keys.ToList<string>();
+            List<string> jobNames = inventoryEntries[jobDegreeTypes[i]].Keys.ToList();
             for(int j = 0; j < jobNames.Count; j++) {
                 Destroy(inventoryEntries[jobDegreeTypes[i]][jobNames[j]].gameObject);
             }
@@ -644,8 +644,8 @@ public class UIHandler : MonoBehaviour {
         string newValue = degreeJobDropDown.options[degreeJobDropDown.value].text;
         // Hides the previous major's entries, then shows the new ones. When both are the same, the
         // entries end up shown.
-        List<JobEntry> lastEntries = degreeJobEntries[lastDegreeDropDownValue].Values.ToList<JobEntry>();
-        List<JobEntry> currentEntries = degreeJobEntries[newValue].Values.ToList<JobEntry>();
+        List<JobEntry> lastEntries = degreeJobEntries[lastDegreeDropDownValue].Values.ToList();
+        List<JobEntry> currentEntries = degreeJobEntries[newValue].Values.ToList();
         // Height is 20 + 250 per entry. Four jobs give 1020.
         jobSearchContents[3].sizeDelta = new Vector2(jobSearchContents[3].sizeDelta.x, 20f + 250f * currentEntries.Count);
         for(int i = 0; i < lastEntries.Count; i++) {
@@ -1049,9 +1049,8 @@ public class UIHandler : MonoBehaviour {
         curMajorDesc.description.text = "Next: " + nextLevel + "'s - " + master.GetCreditRequirement(nextLevel) + " credits";
         // Removes the previous major's action so the button attends only the major just opened.
         curMajorDesc.majorButton.onClick.RemoveAllListeners();
-        string mName = majorName;
         curMajorDesc.majorButton.onClick.AddListener(delegate {
-            master.AttendClass(mName);
+            master.AttendClass(majorName);
         });
     }
 
@@ -1316,12 +1315,12 @@ public class UIHandler : MonoBehaviour {
             empEntry.fire.GetComponentInChildren<Text>().text = "Reject";
             // Copies the loop index so each button uses its own applicant, not the final value of
             // i.
-            int snagged = i;
+            int applicantIndex = i;
             empEntry.hire.onClick.AddListener(delegate {
-                master.bus.HireEmployee(snagged);
+                master.bus.HireEmployee(applicantIndex);
             });
             empEntry.fire.onClick.AddListener(delegate {
-                master.bus.RejectEmployee(snagged);
+                master.bus.RejectEmployee(applicantIndex);
             });
             hireEmpEntries.Add(empEntry);
         }
@@ -1347,9 +1346,9 @@ public class UIHandler : MonoBehaviour {
             // Staff rows only offer firing. The fire button shows the severance cost.
             empEntry.hire.gameObject.SetActive(false);
             empEntry.fire.GetComponentInChildren<Text>().text = "Fire";
-            int snagged = i;
+            int employeeIndex = i;
             empEntry.fire.onClick.AddListener(delegate {
-                master.bus.FireEmployee(snagged);
+                master.bus.FireEmployee(employeeIndex);
             });
             manageEmpEntries.Add(empEntry);
         }
@@ -1370,7 +1369,7 @@ public class UIHandler : MonoBehaviour {
         tutorialPanel.SetActive(false);
         UnblockInput();
         // Undoes the highlight of the step in progress, matching the clean-up in ProgressTutorial.
-        if(tutorialProgress > 0 && tutorialProgress > 1 && tutorialProgress - 1 <= tutorialHighlights.Length) {
+        if(tutorialProgress > 1 && tutorialProgress - 1 <= tutorialHighlights.Length) {
             if(tutorialProgress != 2) {
                 tutorialHighlights[tutorialProgress - 2].color = Color.white;
                 if(tutorialProgress != 6) {
