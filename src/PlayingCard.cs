@@ -14,10 +14,10 @@ public class PlayingCard : MonoBehaviour
     /// <summary>
     /// The suit index picks from suits and must be inside that array's bounds.
     /// </summary>
-    public void Initialize (string val, int sui)
+    public void Initialize (string value, int suit)
     {
-        values.value = val;
-        values.suit = sui;
+        values.value = value;
+        values.suit = suit;
         for(int i = 0; i < cardSuitImgs.Length; i++)
         {
             cardSuitImgs[i].sprite = suits[values.suit];
