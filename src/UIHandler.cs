@@ -162,17 +162,17 @@ public class UIHandler : MonoBehaviour {
         for(int i = 0; i < jobEntries.Count; i++) {
             Destroy(jobEntries[i].gameObject);
         }
-        List<string> jobDegreeTypes = degreeJobEntries.Keys.ToList();
-        for(int i = 0; i < jobDegreeTypes.Count; i++) {
-            List<string> jobNames = degreeJobEntries[jobDegreeTypes[i]].Keys.ToList();
-            for(int j = 0; j < jobNames.Count; j++) {
-                Destroy(degreeJobEntries[jobDegreeTypes[i]][jobNames[j]].gameObject);
+        List<string> keys = degreeJobEntries.Keys.ToList();
+        for(int i = 0; i < keys.Count; i++) {
+            List<string> entryNames = degreeJobEntries[keys[i]].Keys.ToList();
+            for(int j = 0; j < entryNames.Count; j++) {
+                Destroy(degreeJobEntries[keys[i]][entryNames[j]].gameObject);
             }
         }
 
-        jobDegreeTypes = criminalJobDictionary.Keys.ToList();
-        for(int i = 0; i < jobDegreeTypes.Count; i++) {
-            Destroy(criminalJobDictionary[jobDegreeTypes[i]].gameObject);
+        keys = criminalJobDictionary.Keys.ToList();
+        for(int i = 0; i < keys.Count; i++) {
+            Destroy(criminalJobDictionary[keys[i]].gameObject);
         }
 
         degreeJobEntries.Clear();
@@ -200,11 +200,11 @@ public class UIHandler : MonoBehaviour {
         furnitureEntries.Clear();
         luxuryEntries.Clear();
 
-        jobDegreeTypes = inventoryEntries.Keys.ToList();
-        for(int i = 0; i < jobDegreeTypes.Count; i++) {
-            List<string> jobNames = inventoryEntries[jobDegreeTypes[i]].Keys.ToList();
-            for(int j = 0; j < jobNames.Count; j++) {
-                Destroy(inventoryEntries[jobDegreeTypes[i]][jobNames[j]].gameObject);
+        keys = inventoryEntries.Keys.ToList();
+        for(int i = 0; i < keys.Count; i++) {
+            List<string> entryNames = inventoryEntries[keys[i]].Keys.ToList();
+            for(int j = 0; j < entryNames.Count; j++) {
+                Destroy(inventoryEntries[keys[i]][entryNames[j]].gameObject);
             }
         }
 
